@@ -78,7 +78,7 @@ public class Rim : MonoBehaviour
         bRamed = true;
 
 
-        if(objBoard.GetComponent< Board >().boardType != Board.BoardType.NORMAL)
+        if(objBoard.GetComponent< Board >().boardType != Board.BoardType.Normal)
         {
             Global_FT.PlayClip("specialringsound", -1);
         }
