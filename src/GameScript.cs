@@ -8,6 +8,7 @@ using UnityEngine;
 public class GameScript : MonoBehaviour
 {
 	MainManager			m_MainManager;
+	float				fAWASWait = 0;
     public AudioClip EndSound;
 
 	void	Awake()
@@ -236,6 +237,8 @@ public class GameScript : MonoBehaviour
 		Global_FT.bSlowState = false;
 		Global_FT.bSuperState = false;
 		Global_FT.bWideState = false;
+
+		StartCoroutine(LoadAWAS());
 	}
 	
 	void	Update ()
@@ -247,6 +250,14 @@ public class GameScript : MonoBehaviour
 		{
 			m_MainManager.fTimeLeft -= Time.deltaTime;
 			m_MainManager.UpdateTimer();
+		}
+
+		// The cross-promotion panel shows once, over the title screen, when its banner is ready.
+		fAWASWait += Time.deltaTime;
+		if(!m_MainManager.bAWASShown && m_MainManager.bAWASReady && m_MainManager.m_Title.activeSelf && fAWASWait >= m_MainManager.fAWASTime)
+		{
+			m_MainManager.bAWASShown = true;
+			ShowAWAS();
 		}
 	}
 	

@@ -201,6 +201,7 @@ public class MainManager : MonoBehaviour {
     	
 	public void SetScore()
 	{
+		lblScore.text = strScore + ": " + iScore;
 	}
 
     public void UpdateTimer()
@@ -217,6 +218,7 @@ public class MainManager : MonoBehaviour {
             GameOver();
         }
 
+        Global_FT.time_game = fTimeLeft;
     }
 
 	public void GameOver()

@@ -261,17 +261,19 @@ namespace UnityEngine
 		public Sprite sprite;
 	}
 
-	/// <summary>A real HTTP GET, done at once; HttpClient honours http_proxy.</summary>
+	/// <summary>A real HTTP GET, done at once, through the http_proxy of the moment if one is set.</summary>
 	public class WWW
 	{
-		static HttpClient s_Client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		byte[] m_Bytes = new byte[0];
 
 		public WWW(string url)
 		{
+			var proxy = Environment.GetEnvironmentVariable("http_proxy");
+			var handler = new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy), Proxy = string.IsNullOrEmpty(proxy) ? null : new WebProxy(proxy) };
 			try
 			{
-				var response = s_Client.GetAsync(url).Result;
+				using var client = new HttpClient(handler) { Timeout = TimeSpan.FromSeconds(10) };
+				var response = client.GetAsync(url).Result;
 				if (response.IsSuccessStatusCode)
 					m_Bytes = response.Content.ReadAsByteArrayAsync().Result;
 				else
