@@ -209,6 +209,7 @@ public static class Host
 
 		var prefabs = Make("Prefabs");
 		var ball = Make("Ball", prefabs.transform);
+		ball.tag = "Ball";
 		prefabs.SetActive(false);
 		ball.Add<Rigidbody>().isKinematic = true;
 		var ballBox = ball.Add<BoxCollider>();
