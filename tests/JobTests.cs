@@ -190,6 +190,7 @@ public class JobTests : GameTest
 		Host.Click("toggle_on2");
 		Assert.Equal(0, PlayerPrefs.GetInt("SOUND", 1));
 		Assert.Equal(0f, Global_FT.FX_Volume);
+		Assert.Equal(0f, Get<AudioSource>("SoundSource1").volume);
 		Host.Click("btn_settings_close");
 		Assert.False(Active("Settings"));
 		Assert.True(Active("title"));

@@ -8,13 +8,22 @@ public class RuleTests : GameTest
 {
 	static Board BoardOf(string name) { return Get<Board>(name); }
 
-	static void Wrap(string board, int times)
+	static void Wrap(string board)
 	{
-		for (int i = 0; i < times; i++)
+		Place(board, 181);
+		Player.RunFrame(Host.FrameTime);
+	}
+
+	/// <summary>How many of that many wraps of the bottom board leave it special.</summary>
+	static int Specials(int wraps)
+	{
+		int specials = 0;
+		for (int i = 0; i < wraps; i++)
 		{
-			Place(board, 181);
-			Player.RunFrame(Host.FrameTime);
+			Wrap(Bottom);
+			specials += BoardOf(Bottom).boardType == Board.BoardType.Normal ? 0 : 1;
 		}
+		return specials;
 	}
 
 	[Fact]
@@ -26,24 +35,17 @@ public class RuleTests : GameTest
 		Global_FT.BoardCount_Slow = 2;
 		Global_FT.BoardCount_Time = 2;
 		Global_FT.BoardCount_Super = 1;
-		Wrap(Bottom, 300);
-		Assert.Equal(Board.BoardType.Normal, BoardOf(Bottom).boardType);
+		Assert.Equal(0, Specials(300));
 		Assert.Equal(new[] { 2, 2, 2, 1 }, new[] { Global_FT.BoardCount_Wide, Global_FT.BoardCount_Slow, Global_FT.BoardCount_Time, Global_FT.BoardCount_Super });
 
 		BoardOf(Bottom).boardType = Board.BoardType.Wide;
-		Wrap(Bottom, 1);
+		Wrap(Bottom);
 		Assert.Equal(Board.BoardType.Normal, BoardOf(Bottom).boardType);
 		Assert.Equal(1, Global_FT.BoardCount_Wide);
 		Assert.Equal("Normal", Clip(Bottom));
 
 		Global_FT.BoardCount_Wide = Global_FT.BoardCount_Slow = Global_FT.BoardCount_Time = Global_FT.BoardCount_Super = 0;
-		int specials = 0;
-		for (int i = 0; i < 300; i++)
-		{
-			Wrap(Bottom, 1);
-			specials += BoardOf(Bottom).boardType == Board.BoardType.Normal ? 0 : 1;
-		}
-		Assert.InRange(specials, 1, 150);
+		Assert.InRange(Specials(300), 1, 150);
 	}
 
 	[Fact]
@@ -234,8 +236,12 @@ public class RuleTests : GameTest
 	{
 		WithPromoServer(() =>
 		{
-			Boot("en-US", ("LAST_IDX", 1));
-			Assert.Equal(2, PlayerPrefs.GetInt("LAST_IDX", -1));
+			// Of three games the first is this one: after the second, only the third may come.
+			for (int i = 0; i < 8; i++)
+			{
+				Boot("en-US", ("LAST_IDX", 1));
+				Assert.Equal(2, PlayerPrefs.GetInt("LAST_IDX", -1));
+			}
 			Assert.Equal("https://apps.example/android/fruit_drop", Main.strAWASURL);
 			Host.Wait(5.1f);
 			Assert.DoesNotContain("OpenURL", Output(() => Host.Click("btn_awas_close")));
