@@ -21,40 +21,34 @@ public class GameManager_FT : MonoBehaviour {
 		if(MainManager.Instance.bRunning == false)
 			return;
 
-		if(Global_FT.bSlowState)
+		if(Global_FT.bSlowState && CountDown(ref Global_FT.time_slow))
+			Global_FT.bSlowState = false;
+
+		if(Global_FT.bWideState && CountDown(ref Global_FT.time_wide))
 		{
-			Global_FT.time_slow -= Time.deltaTime;
-			if(Global_FT.time_slow <= 0)
+			Global_FT.bWideState = false;
+			GameObject[] objlist = GameObject.FindGameObjectsWithTag("Rim");
+			for(int i = 0; i < objlist.Length; i ++)
 			{
-				Global_FT.time_slow = 0;
-				Global_FT.bSlowState = false;
+				objlist[i].SendMessage("OnBecomeNormal", SendMessageOptions.DontRequireReceiver);
 			}
 		}
 
-		if(Global_FT.bWideState)
-		{
-			Global_FT.time_wide -= Time.deltaTime;
-			if(Global_FT.time_wide <= 0)
-			{
-				Global_FT.time_wide = 0;
-				Global_FT.bWideState = false;
-				GameObject[] objlist = GameObject.FindGameObjectsWithTag("Rim");
-				for(int i = 0; i < objlist.Length; i ++)
-				{
-					objlist[i].SendMessage("OnBecomeNormal", SendMessageOptions.DontRequireReceiver);
-				}
-			}
-		}
+		if(Global_FT.bSuperState && CountDown(ref Global_FT.time_super))
+			Global_FT.bSuperState = false;
+	}
 
-		if(Global_FT.bSuperState)
-		{
-			Global_FT.time_super -= Time.deltaTime;
-			if(Global_FT.time_super <= 0)
-			{
-				Global_FT.time_super = 0;
-				Global_FT.bSuperState = false;
-			}
-		}
+	/// <summary>
+	/// Counts a state's time down by this frame and tells whether it ran out (the time then stays
+	/// at 0).
+	/// </summary>
+	static bool CountDown(ref float time)
+	{
+		time -= Time.deltaTime;
+		if(time > 0)
+			return false;
+		time = 0;
+		return true;
 	}
 
 	public void DispCombo(int count)
