@@ -224,7 +224,8 @@ public class JobTests : GameTest
 		StartRound();
 		Global_FT.GameScore = 300;
 		EndRound();
-		Assert.Contains("Share: SUPER BASKETBALL SHOOT / I got 300 points in SUPER BASKETBALL SHOOT! https://", Output(() => Host.Click("btn_share")));
+		var strOut = Output(() => Host.Click("btn_share"));
+		Assert.Matches(@"300 points in [^\n]*https://itunes\.apple\.com/app/", strOut);
 	}
 
 	[Fact]
