@@ -520,6 +520,16 @@ public class GameScript : MonoBehaviour
 
 					int idx = 0;
 
+					// Games other than this one: the loops below look for one only where it exists.
+					int nOther = 0;
+					for(int i = 0; i < games_array.Count; i++)
+					{
+						if(String.Compare((string)games_array[i]["image"], m_MainManager.strAWAS) != 0)
+						{
+							nOther++;
+						}
+					}
+
 					if(last_idx != -1)
 					{
 						if(games_array.Count > 1)
@@ -527,7 +537,7 @@ public class GameScript : MonoBehaviour
 							idx = UnityEngine.Random.Range (0, games_array.Count);
 
 							Debug.Log("AWAS check: " + idx + " " + last_idx + " " + (string)games_array[idx]["image"] + " " + m_MainManager.strAWAS);
-							while(idx == last_idx || String.Compare((string)games_array[idx]["image"], m_MainManager.strAWAS) == 0)
+							while((idx == last_idx && nOther > 1) || (nOther > 0 && String.Compare((string)games_array[idx]["image"], m_MainManager.strAWAS) == 0))
 							{
 								idx = UnityEngine.Random.Range (0, games_array.Count);
 								Debug.Log("AWAS check2: " + idx + " " + last_idx + " " + (string)games_array[idx]["image"] + " " + m_MainManager.strAWAS);
@@ -538,7 +548,7 @@ public class GameScript : MonoBehaviour
 					{
 						idx = UnityEngine.Random.Range (0, games_array.Count);
 
-						while(String.Compare((string)games_array[idx]["image"], m_MainManager.strAWAS) == 0)
+						while(nOther > 0 && String.Compare((string)games_array[idx]["image"], m_MainManager.strAWAS) == 0)
 						{
 							idx = UnityEngine.Random.Range (0, games_array.Count);
 							Debug.Log("AWAS check3: " + idx + " " + last_idx + " " + (string)games_array[idx]["image"] + " " + m_MainManager.strAWAS);

@@ -102,13 +102,21 @@ public class Rim : MonoBehaviour
 			rim_tk2dSprite.Play( "Normal_Rim_NoGoal" );
 		}
 
-        // After the delay the rim returns to its idle clip for the current wide or normal state.
+        // After the delay the rim returns to its idle clip for the current wide or normal state,
+        // unless a goal has come in.
         StartCoroutine(waitforsec_ram(0.5f));
     }
 
     public IEnumerator waitforsec_ram(float delay)
     {
         yield return new WaitForSeconds(delay);
+
+		// A goal that came in meanwhile keeps its clip; AnimDone_Goalin restores the idle one.
+		if(bGoaled)
+		{
+			bRamed = false;
+			yield break;
+		}
 
 		rim_tk2dSprite.Stop();
 		rim_tk2dSprite.AnimationCompleted = null;

@@ -91,8 +91,11 @@ public abstract class GameTest
 
 	protected static int Balls() { return GameObject.FindGameObjectsWithTag("Ball").Length; }
 
-	/// <summary>Runs the promo server stand-in on a free port for the duration of the action.</summary>
-	protected static void WithPromoServer(Action action)
+	/// <summary>
+	/// Runs the promo server stand-in on a free port for the duration of the action, serving the
+	/// given game list in place of its own.
+	/// </summary>
+	protected static void WithPromoServer(Action action, string games = null)
 	{
 		var listener = new TcpListener(System.Net.IPAddress.Loopback, 0);
 		listener.Start();
@@ -101,7 +104,13 @@ public abstract class GameTest
 		var dir = AppContext.BaseDirectory;
 		while (!File.Exists(Path.Combine(dir, "stubs", "promo_server.py")))
 			dir = Path.GetDirectoryName(dir);
-		using var server = Process.Start(new ProcessStartInfo("python3", $"stubs/promo_server.py {port}") { WorkingDirectory = dir, RedirectStandardError = true });
+		string folder = games == null ? "" : Path.Combine(Path.GetTempPath(), "promo" + port);
+		if (games != null)
+		{
+			Directory.CreateDirectory(Path.Combine(folder, "AWAS"));
+			File.WriteAllText(Path.Combine(folder, "AWAS", "new_games.json"), games);
+		}
+		using var server = Process.Start(new ProcessStartInfo("python3", $"stubs/promo_server.py {port} {folder}") { WorkingDirectory = dir, RedirectStandardError = true });
 		try
 		{
 			for (int i = 0; i < 100 && !Connects(port); i++)

@@ -248,6 +248,17 @@ public class RuleTests : GameTest
 			Assert.False(Active("AWAS"));
 			Assert.True(Active("btn_start"));
 		});
+		// Where no game is both another one and not the last shown, the choice takes what there is.
+		WithPromoServer(() =>
+		{
+			Assert.True(System.Threading.Tasks.Task.Run(() => Boot("en-US", ("LAST_IDX", 1))).Wait(10000));
+			Assert.Equal("a1", Main.strAWASURL);
+		}, "{\"games\":[{\"image\":\"super_basketball\",\"android\":\"a0\"},{\"image\":\"tower_stack\",\"android\":\"a1\"}]}");
+		WithPromoServer(() =>
+		{
+			Assert.True(System.Threading.Tasks.Task.Run(() => Boot()).Wait(10000));
+			Assert.Equal("a0", Main.strAWASURL);
+		}, "{\"games\":[{\"image\":\"super_basketball\",\"android\":\"a0\"}]}");
 		Boot();
 		Host.Wait(6);
 		Assert.False(Main.bAWASReady);
