@@ -104,9 +104,10 @@ public abstract class GameTest
 		var dir = AppContext.BaseDirectory;
 		while (!File.Exists(Path.Combine(dir, "stubs", "promo_server.py")))
 			dir = Path.GetDirectoryName(dir);
-		string folder = games == null ? "" : Path.Combine(Path.GetTempPath(), "promo" + port);
+		string folder = "";
 		if (games != null)
 		{
+			folder = Path.Combine(Path.GetTempPath(), "promo" + port);
 			Directory.CreateDirectory(Path.Combine(folder, "AWAS"));
 			File.WriteAllText(Path.Combine(folder, "AWAS", "new_games.json"), games);
 		}
