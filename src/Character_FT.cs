@@ -39,7 +39,6 @@ public class Character_FT : MonoBehaviour {
 		}
 		// Cooldown between throws: 1 s, or 0.2 s during super state.
 		time_throw -= Time.deltaTime;
-		float translation = 0;
 		// The editor uses the mouse; devices use touches.
 		if (Application.isEditor) {
 			if (Input.GetMouseButtonDown (0) && time_throw < 0) {
@@ -60,21 +59,19 @@ public class Character_FT : MonoBehaviour {
 				ThrowBall (mousePosition.y);
 			}
 		} else {
-			int i = Input.touchCount;
-			for (int j = 0; j < i; j++) {
-				var touch = Input.GetTouch (j);
+			for (int i = 0; i < Input.touchCount; i++) {
+				var touch = Input.GetTouch (i);
 				if (touch.phase == TouchPhase.Began || touch.phase == TouchPhase.Moved || touch.phase == TouchPhase.Stationary) {
-					var mousePosition1 = new Vector3 (touch.position.x, touch.position.y, 0);
-					Debug.Log ("touch pos : " + mousePosition1);
+					var touchPosition = new Vector3 (touch.position.x, touch.position.y, 0);
+					Debug.Log ("touch pos : " + touchPosition);
 					// Touches in the bottom third of the screen are skipped and never throw.
-					if (mousePosition1.y < Screen.height / 3)
+					if (touchPosition.y < Screen.height / 3)
 						continue;
 					// Only a touch that begins throws, so holding a finger does not keep firing.
 					if (touch.phase == TouchPhase.Began
 				    && time_throw < 0) {
-						var mousePosition2 = new Vector3 (touch.position.x, touch.position.y, 0);
-						Debug.Log ("touch pos : " + mousePosition2);
-						Vector3 mousePosition = GameObject.Find ("Main Camera").GetComponent<Camera> ().ScreenToWorldPoint (new Vector3 (mousePosition2.x, mousePosition2.y, -30));
+						Debug.Log ("touch pos : " + touchPosition);
+						Vector3 mousePosition = GameObject.Find ("Main Camera").GetComponent<Camera> ().ScreenToWorldPoint (new Vector3 (touchPosition.x, touchPosition.y, -30));
 						Debug.Log ("MousePos : " + mousePosition);
 						mousepoint.transform.position = new Vector3 (objSprite.transform.position.x, mousePosition.y, -30);
 						if (Global_FT.bSuperState) {
