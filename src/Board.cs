@@ -32,22 +32,19 @@ public class Board : MonoBehaviour {
 			speed = 100;
 		if(boardIndex == 0)
 		{
-			float dist = speed;
 			// Example: speed 100, mid level 2 and a 1/60 s frame gives 100 * (1/60) * 2 / 5 ≈ 0.67
 			// units.
-			dist = dist * Time.deltaTime * speed_level_top / 5.0f;
+			float dist = speed * Time.deltaTime * speed_level_top / 5.0f;
 			transform.Translate(dist, 0, 0);
 		}
 		else if(boardIndex == 1)
 		{
-			float dist = speed;
-			dist = dist * Time.deltaTime * speed_level_mid / 5.0f;
+			float dist = speed * Time.deltaTime * speed_level_mid / 5.0f;
 			transform.Translate(-dist, 0, 0);
 		}
 		else if(boardIndex == 2)
 		{
-			float dist = speed;
-			dist = dist * Time.deltaTime * speed_level_bottom / 5.0f;
+			float dist = speed * Time.deltaTime * speed_level_bottom / 5.0f;
 			transform.Translate(dist, 0, 0);
 		}
 
@@ -59,7 +56,7 @@ public class Board : MonoBehaviour {
 			if(transform.position.x > 180)
 			{
 				transform.position = new Vector3(UnityEngine.Random.Range(-180f, -170f),transform.position.y,transform.position.z);
-				isEventBoard();
+				RollEventBoard();
 			}
 		}
 		else if(boardIndex == 1)
@@ -67,7 +64,7 @@ public class Board : MonoBehaviour {
 			if(transform.position.x < -180)
 			{
 				transform.position = new Vector3(UnityEngine.Random.Range(170f, 180f),transform.position.y,transform.position.z);
-				isEventBoard();
+				RollEventBoard();
 			}
 		}
 		else if(boardIndex == 2)
@@ -75,7 +72,7 @@ public class Board : MonoBehaviour {
 			if(transform.position.x > 180)
 			{
 				transform.position = new Vector3(UnityEngine.Random.Range(-180f, -170f),transform.position.y,transform.position.z);
-				isEventBoard();
+				RollEventBoard();
 			}
 		}
 	}
@@ -84,7 +81,7 @@ public class Board : MonoBehaviour {
 	/// A special board always goes back to normal on its next wrap, so a special lasts at most one
 	/// pass.
 	/// </summary>
-	private void isEventBoard()
+	private void RollEventBoard()
 	{
 		if(boardType != BoardType.Normal)
 		{
