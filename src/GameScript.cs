@@ -512,7 +512,7 @@ public class GameScript : MonoBehaviour
 
 			if(data != null && data.Count > 0)
 			{
-				JSONNode games_array = data["games"] as JSONNode;
+				JSONNode games_array = data["games"];
 
 				if(games_array != null && games_array.Count > 0)
 				{

@@ -64,7 +64,7 @@ public class Global_FT : MonoBehaviour {
 		}
 		
 		bGameDone = new bool[20];
-		for(int i=0; i<20; i++)
+		for(int i=0; i<bGameDone.Length; i++)
 		{
 			bGameDone[i] = false;
 		}

@@ -584,11 +584,8 @@ public class MainManager : MonoBehaviour {
 
     private IEnumerator LoadNendInterstitialAd()
     {
-        string apiKey = string.Empty;
-        string spotId = string.Empty;
-        
-        apiKey = MainManager.NEND_ANDROID_FULL_AD_API_KEY;
-        spotId = MainManager.NEND_ANDROID_FULL_AD_SPOT_ID;
+        string apiKey = NEND_ANDROID_FULL_AD_API_KEY;
+        string spotId = NEND_ANDROID_FULL_AD_SPOT_ID;
         
         yield return new WaitForSeconds(0);
         NendAdInterstitial.Instance.Load(apiKey, spotId);
