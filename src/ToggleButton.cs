@@ -13,35 +13,35 @@ public class ToggleButton : MonoBehaviour {
 
 	void OnClick()
 	{
-		MainManager m_MainManager = MainManager.Instance;
+		MainManager mainManager = MainManager.Instance;
 
 		if(IsMusic())
 		{
-			m_MainManager.bMusic = !m_MainManager.bMusic;
-			PlayerPrefs.SetInt("MUSIC", m_MainManager.bMusic ? 1 : 0);
-			Global_FT.BGM_Volume = m_MainManager.bMusic ? 1.0f : 0.0f;
+			mainManager.bMusic = !mainManager.bMusic;
+			PlayerPrefs.SetInt("MUSIC", mainManager.bMusic ? 1 : 0);
+			Global_FT.BGM_Volume = mainManager.bMusic ? 1.0f : 0.0f;
 
-			if(m_MainManager.m_MusicSource)
+			if(mainManager.m_MusicSource)
 			{
-				m_MainManager.m_MusicSource.volume = Global_FT.BGM_Volume;
-				if(m_MainManager.bMusic)
-					m_MainManager.m_MusicSource.Play();
+				mainManager.m_MusicSource.volume = Global_FT.BGM_Volume;
+				if(mainManager.bMusic)
+					mainManager.m_MusicSource.Play();
 			}
 		}
 		else
 		{
-			m_MainManager.bSound = !m_MainManager.bSound;
-			PlayerPrefs.SetInt("SOUND", m_MainManager.bSound ? 1 : 0);
-			Global_FT.FX_Volume = m_MainManager.bSound ? 1.0f : 0.0f;
+			mainManager.bSound = !mainManager.bSound;
+			PlayerPrefs.SetInt("SOUND", mainManager.bSound ? 1 : 0);
+			Global_FT.FX_Volume = mainManager.bSound ? 1.0f : 0.0f;
 
-			if(m_MainManager.m_SoundSource)
+			if(mainManager.m_SoundSource)
 			{
-				m_MainManager.m_SoundSource.volume = Global_FT.FX_Volume;
+				mainManager.m_SoundSource.volume = Global_FT.FX_Volume;
 			}
 		}
 		PlayerPrefs.Save();
 
-		Debug.Log("Toggle: " + gameObject.name + " " + m_MainManager.bMusic + " " + m_MainManager.bSound);
+		Debug.Log("Toggle: " + gameObject.name + " " + mainManager.bMusic + " " + mainManager.bSound);
 		UpdateButton();
 	}
 
